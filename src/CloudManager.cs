@@ -130,7 +130,8 @@ public class CloudManager : MonoBehaviour {
 
 		bool dataChanged = false;
 
-		if(data == null)
+		// An empty payload, as the cloud reset writes, is no cloud save yet either.
+		if(string.IsNullOrEmpty(data))
 		{
 			SaveVar.DebugLog("Data null string");
 			receivedData = true;
@@ -142,8 +143,7 @@ public class CloudManager : MonoBehaviour {
 
 //		arcade
 		SaveVar.DebugLog("récupération arcade data");
-		// Expects "levels|score". A payload without "|", such as the empty one written by the
-		// cloud reset, throws here before receivedData is set.
+		// Expects "levels|score".
 		var cloudArcadeData = int.Parse(tStates[1]);
 		SaveVar.DebugLog("arcade data : "+cloudArcadeData);
 

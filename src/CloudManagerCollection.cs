@@ -129,9 +129,9 @@ public class CloudManagerCollection : Cloud.DataBehaviour {
 				compareString = SaveVar.Instance.prefLevelsStats[myLevel];
 			}
 			for (int bloc = 0; bloc < 5; ++bloc) {
-				string value = System.BitConverter.ToString(data, start);
+				string value = ((char)data[start]).ToString();
 				if(bloc == 0){
-					if(value == "F" || compareString[level] == 'F')
+					if(value == "F" || compareString[bloc] == 'F')
 					{
 						tempString += "F";
 					}
@@ -141,7 +141,7 @@ public class CloudManagerCollection : Cloud.DataBehaviour {
 					}
 				}
 				else{
-					if(value == "T" || compareString[level] == 'T')
+					if(value == "T" || compareString[bloc] == 'T')
 					{
 						tempString += "T";
 					}
@@ -157,7 +157,7 @@ public class CloudManagerCollection : Cloud.DataBehaviour {
 
 		// Moves past the separator byte before reading the arcade score.
 		++start; 
-			int dataArcade = System.BitConverter.ToInt32(data, start);
+			int dataArcade = int.Parse(stringSplited[1]);
 			Debug.Log("arcade data : " + dataArcade);
 		// Keeps whichever high score is greater, then reposts the local best to the leaderboard.
 		if(dataArcade > SaveVar.Instance.prefHighScore.val){

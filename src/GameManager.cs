@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using EnergyBarToolkit;
 
-using MadLevelManager;
 
 public class GameManager : MonoBehaviour
 {

@@ -39,6 +39,14 @@ public class IOSLocalNotif : MonoBehaviour {
 
 	public void createNotifs()
 	{
+		// Replaces the reminders already scheduled, so only those counted from now remain.
+		UnityEngine.iOS.NotificationServices.CancelAllLocalNotifications();
+		for (int i = 0; i < time.Length; i++) {
+			UnityEngine.iOS.LocalNotification notif = new UnityEngine.iOS.LocalNotification();
+			notif.fireDate = System.DateTime.Now.AddDays(time[i]);
+			notif.alertBody = contents[i];
+			UnityEngine.iOS.NotificationServices.ScheduleLocalNotification(notif);
+		}
     }
 
 }

@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays every sound of the game, each clip on its own AudioSource added to this object. Lazy
+/// singleton; later copies destroy themselves so the first instance survives scene loads.
+/// </summary>
+public class SoundEventManager : MonoBehaviour
+{
+	static SoundEventManager _I = null;
+
+	public static SoundEventManager I
+	{
+		get
+		{
+			if (_I == null)
+			{
+				_I = FindObjectOfType<SoundEventManager>();
+			}
+			return _I;
+		}
+	}
+
+	Dictionary<AudioClip, AudioSource> sources = new Dictionary<AudioClip, AudioSource>();
+
+	void Awake()
+	{
+		if (_I != null && _I != this)
+		{
+			Destroy(this);
+			Destroy(gameObject);
+			return;
+		}
+
+		_I = this;
+		DontDestroyOnLoad(this);
+	}
+
+	/// <summary>
+	/// The clip's source, or null for an unassigned clip.
+	/// </summary>
+	AudioSource Source(RefAudioClip r)
+	{
+		if (r == null || r.clip == null)
+		{
+			return null;
+		}
+		AudioSource s;
+		if (!sources.TryGetValue(r.clip, out s))
+		{
+			s = gameObject.AddComponent<AudioSource>();
+			s.clip = r.clip;
+			sources[r.clip] = s;
+		}
+		return s;
+	}
+
+	public void Play(RefAudioClip r)
+	{
+		AudioSource s = Source(r);
+		if (s != null)
+		{
+			s.loop = false;
+			s.Play();
+		}
+	}
+
+	/// <summary>
+	/// Plays after delaySeconds of scaled time.
+	/// </summary>
+	public void Play(RefAudioClip r, float delaySeconds)
+	{
+		if (delaySeconds <= 0)
+		{
+			Play(r);
+		}
+		else
+		{
+			StartCoroutine(PlayLater(r, delaySeconds));
+		}
+	}
+
+	IEnumerator PlayLater(RefAudioClip r, float delaySeconds)
+	{
+		yield return new WaitForSeconds(delaySeconds);
+		Play(r);
+	}
+
+	/// <summary>
+	/// Plays, then runs done when the sound has ended (at once for an unassigned clip).
+	/// </summary>
+	public void Play(RefAudioClip r, Action done)
+	{
+		Play(r);
+		StartCoroutine(RunAfter(r.clip == null ? 0 : r.clip.length, done));
+	}
+
+	IEnumerator RunAfter(float seconds, Action done)
+	{
+		yield return new WaitForSeconds(seconds);
+		done();
+	}
+
+	public void PlayLoop(RefAudioClip r)
+	{
+		AudioSource s = Source(r);
+		if (s != null)
+		{
+			s.loop = true;
+			s.Play();
+		}
+	}
+
+	/// <summary>
+	/// Fades the loop out over fade seconds of real time; fade &lt;= 0 stops it now.
+	/// </summary>
+	public void StopLoop(RefAudioClip r, float fade)
+	{
+		if (fade <= 0)
+		{
+			StopLoopNow(r);
+		}
+		else if (Source(r) != null)
+		{
+			StartCoroutine(FadeOut(Source(r), fade));
+		}
+	}
+
+	IEnumerator FadeOut(AudioSource s, float fade)
+	{
+		for (float t = fade; t > 0; t -= Time.unscaledDeltaTime)
+		{
+			s.volume = t / fade;
+			yield return null;
+		}
+		s.Stop();
+		s.volume = 1f;
+	}
+
+	public void StopLoopNow(RefAudioClip r)
+	{
+		AudioSource s = Source(r);
+		if (s != null)
+		{
+			s.Stop();
+		}
+	}
+}

@@ -1,0 +1,51 @@
+// Stand-in for NGUI: the widgets (UIRect, UIWidget, UISprite, UILabel, UITexture), UIPanel and UIToggle, as state holders.
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour {
+	public class AnchorPoint {
+		public float relative;
+		public int absolute;
+	}
+
+	public AnchorPoint leftAnchor = new AnchorPoint();
+	public AnchorPoint rightAnchor = new AnchorPoint();
+	public AnchorPoint bottomAnchor = new AnchorPoint();
+	public AnchorPoint topAnchor = new AnchorPoint();
+
+	public abstract float alpha { get; set; }
+}
+
+public class UIWidget : UIRect {
+	public Color color = Color.white;
+
+	public override float alpha {
+		get { return color.a; }
+		set { color.a = value; }
+	}
+}
+
+public class UIBasicSprite : UIWidget {
+	public enum Flip { Nothing, Horizontally, Vertically, Both }
+
+	public Flip flip = Flip.Nothing;
+}
+
+public class UISprite : UIBasicSprite {
+	public string spriteName;
+}
+
+public class UITexture : UIBasicSprite {
+	public Texture mainTexture;
+}
+
+public class UILabel : UIWidget {
+	public string text = "";
+}
+
+public class UIPanel : UIRect {
+	public override float alpha { get; set; } = 1f;
+}
+
+public class UIToggle : MonoBehaviour {
+	public bool startsActive;
+}

@@ -1,0 +1,138 @@
+// Stand-in for the Unity engine: PlayerPrefs, kept in the text file Host.PrefsPath, one entry a
+// line: kind (i, f, s), key and value separated by tabs, with \\ \t \n \r escaped. Every change is
+// written through; the file is read on first use and again whenever Host.PrefsPath changes.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, object> data;
+		static string loadedFrom;
+
+		static Dictionary<string, object> Data
+		{
+			get
+			{
+				if (data == null || loadedFrom != Host.PrefsPath)
+					Load();
+				return data;
+			}
+		}
+
+		internal static void Unload()
+		{
+			data = null;
+		}
+
+		static void Load()
+		{
+			data = new Dictionary<string, object>();
+			loadedFrom = Host.PrefsPath;
+			if (!File.Exists(loadedFrom))
+				return;
+			foreach (string line in File.ReadAllLines(loadedFrom))
+			{
+				string[] part = line.Split('\t');
+				if (part.Length != 3)
+					continue;
+				string key = Unescape(part[1]), value = Unescape(part[2]);
+				if (part[0] == "i")
+					data[key] = int.Parse(value, CultureInfo.InvariantCulture);
+				else if (part[0] == "f")
+					data[key] = float.Parse(value, CultureInfo.InvariantCulture);
+				else
+					data[key] = value;
+			}
+		}
+
+		static string Escape(string s)
+		{
+			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+		}
+
+		static string Unescape(string s)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int i = 0; i < s.Length; i++)
+			{
+				char c = s[i];
+				if (c == '\\' && i + 1 < s.Length)
+				{
+					c = s[++i];
+					c = c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c;
+				}
+				sb.Append(c);
+			}
+			return sb.ToString();
+		}
+
+		public static void Save()
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (KeyValuePair<string, object> e in Data)
+			{
+				string kind = e.Value is int ? "i" : e.Value is float ? "f" : "s";
+				sb.Append(kind).Append('\t').Append(Escape(e.Key)).Append('\t');
+				sb.Append(Escape(System.Convert.ToString(e.Value, CultureInfo.InvariantCulture))).Append('\n');
+			}
+			File.WriteAllText(loadedFrom, sb.ToString());
+		}
+
+		static void Set(string key, object value)
+		{
+			Data[key] = value;
+			Save();
+		}
+
+		public static int GetInt(string key, int defaultValue = 0)
+		{
+			return Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		}
+
+		public static float GetFloat(string key, float defaultValue = 0f)
+		{
+			return Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		}
+
+		public static string GetString(string key, string defaultValue = "")
+		{
+			return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		}
+
+		public static void SetInt(string key, int value)
+		{
+			Set(key, value);
+		}
+
+		public static void SetFloat(string key, float value)
+		{
+			Set(key, value);
+		}
+
+		public static void SetString(string key, string value)
+		{
+			Set(key, value ?? "");
+		}
+
+		public static bool HasKey(string key)
+		{
+			return Data.ContainsKey(key);
+		}
+
+		public static void DeleteKey(string key)
+		{
+			if (Data.Remove(key))
+				Save();
+		}
+
+		public static void DeleteAll()
+		{
+			Data.Clear();
+			Save();
+		}
+	}
+}
