@@ -23,7 +23,9 @@ public class SoundEventManager : MonoBehaviour
 		}
 	}
 
-	Dictionary<AudioClip, AudioSource> sources = new Dictionary<AudioClip, AudioSource>();
+	// One-shots share a pool of sources; each looping clip keeps its own.
+	List<AudioSource> shots = new List<AudioSource>();
+	Dictionary<AudioClip, AudioSource> loops = new Dictionary<AudioClip, AudioSource>();
 
 	void Awake()
 	{
@@ -39,32 +41,39 @@ public class SoundEventManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The clip's source, or null for an unassigned clip.
+	/// The looping source of the clip, or null for an unassigned clip.
 	/// </summary>
-	AudioSource Source(RefAudioClip r)
+	AudioSource Loop(RefAudioClip r)
 	{
-		if (r == null || r.clip == null)
+		if (r.clip == null)
 		{
 			return null;
 		}
 		AudioSource s;
-		if (!sources.TryGetValue(r.clip, out s))
+		if (!loops.TryGetValue(r.clip, out s))
 		{
 			s = gameObject.AddComponent<AudioSource>();
 			s.clip = r.clip;
-			sources[r.clip] = s;
+			s.loop = true;
+			loops[r.clip] = s;
 		}
 		return s;
 	}
 
 	public void Play(RefAudioClip r)
 	{
-		AudioSource s = Source(r);
-		if (s != null)
+		if (r.clip == null)
 		{
-			s.loop = false;
-			s.Play();
+			return;
 		}
+		AudioSource s = shots.Find(x => !x.isPlaying);
+		if (s == null)
+		{
+			s = gameObject.AddComponent<AudioSource>();
+			shots.Add(s);
+		}
+		s.clip = r.clip;
+		s.Play();
 	}
 
 	/// <summary>
@@ -105,10 +114,9 @@ public class SoundEventManager : MonoBehaviour
 
 	public void PlayLoop(RefAudioClip r)
 	{
-		AudioSource s = Source(r);
+		AudioSource s = Loop(r);
 		if (s != null)
 		{
-			s.loop = true;
 			s.Play();
 		}
 	}
@@ -122,9 +130,9 @@ public class SoundEventManager : MonoBehaviour
 		{
 			StopLoopNow(r);
 		}
-		else if (Source(r) != null)
+		else if (Loop(r) != null)
 		{
-			StartCoroutine(FadeOut(Source(r), fade));
+			StartCoroutine(FadeOut(Loop(r), fade));
 		}
 	}
 
@@ -141,7 +149,7 @@ public class SoundEventManager : MonoBehaviour
 
 	public void StopLoopNow(RefAudioClip r)
 	{
-		AudioSource s = Source(r);
+		AudioSource s = Loop(r);
 		if (s != null)
 		{
 			s.Stop();

@@ -1,0 +1,184 @@
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules the jobs rest on, related cases together.
+/// </summary>
+public class RuleTests : GameTest
+{
+	[Theory]
+	[InlineData("TFFFF", "TFFFF", "Level-010 Level-02# Level-03#")]
+	[InlineData("FTFFF", "TFFFF", "Level-011 Level-020 Level-03#")]
+	[InlineData("FFFFT", "TTTTF", "Level-011 Level-023 Level-030")]
+	[InlineData("FTTTT", "FTTFT", "Level-014 Level-023 Level-030")]
+	public void LevelIconsReadLockAndMedalsFromTheFiveCharacters(string first, string second, string icons)
+	{
+		Returning(() =>
+		{
+			PlayerPrefs.SetString("levelsStats_1", first);
+			PlayerPrefs.SetString("levelsStats_2", second);
+		});
+		Assert.Contains("levels N: " + icons, Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5"));
+	}
+
+	[Fact]
+	public void LockedIconShowsTheLockMessageUntilDismissedOrTimedOut()
+	{
+		Returning();
+		Play("tap Play", "wait 0.5", "tap Hard", "wait 0.5");
+		Assert.Contains(" LockMessage", Play("tap Level-03", "wait 0.5"));
+		Assert.Equal("Menu", Host.SceneName);
+		Assert.DoesNotContain("LockMessage", Play("tap LockMessage", "wait 0.5"));
+		Play("tap Level-03", "wait 1");
+		Assert.DoesNotContain("LockMessage", Play("wait 3"));
+	}
+
+	[Fact]
+	public void ChapterArrowsStopAndGreyAtOneAndSixty()
+	{
+		Returning(() => PlayerPrefs.SetInt("lastChapterN", 60));
+		string s = Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
+		Assert.Contains("\"Chapter 60\"", s);
+		Assert.Contains("L_arrow R_arrow (grey)", s);
+		Assert.Contains("levels N: Level-1181#", s);
+		Assert.Contains("\"Chapter 60\"", Play("tap R_arrow", "wait 1"));
+		s = Play("tap L_arrow", "wait 1");
+		Assert.Contains("\"Chapter 59\"", s);
+		Assert.Contains("L_arrow R_arrow Back", s);
+		Assert.Equal(59, LevelsMenu.Instance.chapter);
+		Assert.Equal(2000 + 58 * 20 + 1, LevelsMenu.Instance.li_levels[0].level);
+		Returning();
+		s = Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5", "tap L_arrow", "wait 1");
+		Assert.Contains("\"Chapter 1\"", s);
+		Assert.Contains("L_arrow (grey) R_arrow", s);
+	}
+
+	// Board size as GameManager sets it for a level: width from the chapter (one more column every
+	// 4 chapters from 6), then rows from 8, one more every 20 levels of the cycle.
+	[Theory]
+	[InlineData(1, 6, 8)]
+	[InlineData(21, 6, 9)]
+	[InlineData(60, 6, 10)]
+	[InlineData(61, 7, 8)]
+	[InlineData(81, 7, 9)]
+	[InlineData(160, 8, 8)]
+	public void BoardSizeFollowsTheLevel(int level, int x, int y)
+	{
+		Returning();
+		Save.Change_XPipes(level / 20 + 1);
+		Save.Change_YPipes(level);
+		Assert.Equal((x, y), (SaveVar.xPipes, SaveVar.yPipes));
+	}
+
+	[Theory]
+	[InlineData(1, 10, 1)]
+	[InlineData(3, 40, 1)]
+	[InlineData(5, 20, 1)]
+	[InlineData(8, 30, 1)]
+	[InlineData(15, 40, 1)]
+	[InlineData(70, 60, 3)]
+	[InlineData(199, 90, 6)]
+	[InlineData(200, 100, 7)]
+	public void RotationsAndDeviationsFollowTheChapterCappedByRows(int level, int rotations, int deviations)
+	{
+		Returning();
+		SaveVar.yPipes = 8;
+		Save.Change_NumberRotate(level);
+		Save.ChangeDeviations(level);
+		Assert.Equal((rotations, deviations), (SaveVar.numberPipeRotate, SaveVar.deviations));
+		SaveVar.yPipes = 5;
+		Save.ChangeDeviations(level);
+		Assert.Equal(Math.Min(deviations, 4), SaveVar.deviations);
+	}
+
+	[Fact]
+	public void UnjoinedBoardNeverFlowsNorEnds()
+	{
+		Returning();
+		Level("Normal", "Level-01");
+		Program.Tap(GameManager.Instance.s_endPipe.gameObject);
+		Program.Tap(GameManager.Instance.s_endPipe.gameObject);
+		string s = Play("wait 20");
+		Assert.DoesNotContain("~", Board(s));
+		Assert.DoesNotContain("Good job", s);
+		Assert.False(GameManager.Instance.b_isEnd);
+		Assert.Equal("FFFFF", Save.prefLevelsStats[1]);
+	}
+
+	[Fact]
+	public void ArcadePathScoresTenAPipeTimesMultiplierThenRefills()
+	{
+		Returning();
+		Level("Arcade");
+		Play("wait 3");
+		GameManager gm = GameManager.Instance;
+		int before = gm.score, pipes = JoinBoard();
+		string s = Play("wait 4");
+		int won = gm.score - before;
+		Assert.True(won >= 10 * pipes * gm.currentCoefMultiplicator, s);
+		Assert.Equal(0, won % 10);
+		Assert.Contains("\"Score : " + gm.score + "\"", s);
+		Assert.DoesNotContain("~", Board(s));
+		Assert.Equal(LevelGenerator.x_pipes * LevelGenerator.y_pipes, LevelGenerator.Instance.l_allPipes.Count(p => p.activeInHierarchy));
+	}
+
+	[Theory]
+	[InlineData(0, 900, 900)]
+	[InlineData(1200, 900, 1200)]
+	public void CloudLibraryMergeKeepsOpenLevelsMedalsAndBestScore(int local, int cloud, int best)
+	{
+		string levels = string.Concat(Enumerable.Repeat("TFFFF", 20)) + "TFTFF" + "FTFFT" + "TTFFF";
+		Launch(() =>
+		{
+			Cloud.CloudSync.stored = Encoding.UTF8.GetBytes(levels + "|" + cloud);
+			PlayerPrefs.SetInt("highScore", local);
+			PlayerPrefs.SetString("levelsStats_21", "TFFTF");
+			PlayerPrefs.SetString("levelsStats_22", "TTFFF");
+			PlayerPrefs.SetString("levelsStats_23", "FFFFT");
+		});
+		Assert.Equal("FFFFF", Save.prefLevelsStats[1]);
+		Assert.Equal("TFTTF", Save.prefLevelsStats[21]);
+		Assert.Equal("FTFFT", Save.prefLevelsStats[22]);
+		Assert.Equal("FTFFT", Save.prefLevelsStats[23]);
+		Assert.Equal(best, Save.prefHighScore.val);
+		Assert.Contains("> score submitted com.renrivan.game.Plumber2.Leaderboard " + best, Play());
+	}
+
+	[Fact]
+	public void PreferencesPersistAcrossRestartAndRaiseChangeEvents()
+	{
+		Returning();
+		int changes = 0;
+		Save.prefTuto.addOnChange(() => changes++);
+		Save.prefHighScore.addOnChange(() => changes++);
+		Save.prefLevelsStats.addOnChange(() => changes++);
+		Save.neverAsk.addOnChange(() => changes++);
+		Save.prefTuto.val = "TFTF";
+		Save.prefHighScore.val = 4321;
+		Save.prefLevelsStats[2020] = "FTFTF";
+		Save.neverAsk.val = true;
+		Assert.Equal(4, changes);
+		Returning(() => { });
+		Assert.Equal("FFFF", Save.prefTuto.val);
+		Assert.Equal(4321, Save.prefHighScore.val);
+		Assert.Equal("FTFTF", Save.prefLevelsStats[2020]);
+		Assert.Equal("TFFFF", Save.prefLevelsStats[2021]);
+		Assert.True(Save.neverAsk.val);
+	}
+
+	[Fact]
+	public void BackKeyGoesToQuitFromHomeElseToThePanelBefore()
+	{
+		Returning();
+		Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
+		Assert.Contains("panels: panelModes\n", Play("key escape", "key escape", "wait 0.5"));
+		Assert.Contains("panels: panelHome\n", Play("key escape", "wait 0.5"));
+		Assert.Contains("panels: panelQuit\n", Play("key escape", "wait 1"));
+		Assert.Contains("panels: panelHome\n", Play("key escape", "wait 0.5"));
+		Assert.Contains("panels: panelSettings\n", Play("tap Settings", "wait 0.5"));
+		Assert.Contains("panels: panelHome\n", Play("key escape", "wait 0.5"));
+	}
+}
