@@ -20,9 +20,12 @@ public static partial class Scenes
 		gm.t_LimitRight = Obj("LimitRight", game).transform;
 		gm.t_LimitUp = Obj("LimitUp", game, 0, 540).transform;
 		gm.t_LimitDown = Obj("LimitDown", game, 0, -500).transform;
-		gm.s_leftGauge = Gauge("LeftGauge", game);
-		gm.s_rightGauge = Gauge("RightGauge", game);
-		GameObject bubbles = Off(Obj("BubbleLeft", game));
+		// the gauges stand in world units at the board's sides (15 % and 85 % of the width)
+		float side = Screen.width * 0.35f * RootScale;
+		GameObject left = Obj("Left", null, -side, 0), right = Obj("Right", null, side, 0);
+		gm.s_leftGauge = Gauge("LeftGauge", left);
+		gm.s_rightGauge = Gauge("RightGauge", right);
+		GameObject bubbles = Off(Obj("BubbleLeft", left));
 		gm.bubbleLeft = bubbles.transform;
 		for (int i = 0; i < 3; i++)
 		{

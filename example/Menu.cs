@@ -111,6 +111,7 @@ public static partial class Scenes
 		hm.panelSettings = settings;
 		hm.panelLevels = levels;
 		hm.panelQuit = quit;
+		hm.panelShop = Off(Panel("panelShop", cam));
 		hm.panelPlayGames = playGames;
 		hm.pipeQuit = pipeQuit;
 		hm.BTN_Yes = quitButtons[0];
@@ -146,7 +147,10 @@ public static partial class Scenes
 		GameObject panel = Off(Obj("panelDialog", parent));
 		GameObject dialog = Off(Obj("RateDialog", panel, typeof(UIPanel)));
 		Label("LBL_rate", dialog, "Rate " + TextManager.translate["app_name"] + "?");
-		Add<DialogBoxDemoControlScript>(manager.gameObject).dialog = dialog;
+		DialogBoxDemoControlScript d = Add<DialogBoxDemoControlScript>(manager.gameObject);
+		d.dialog = dialog;
+		foreach (string answer in new[] { "Rate", "Later", "Never" })
+			Add<UIButton>(Obj(answer, dialog)).onClick.Add(new EventDelegate(d, "OnClick_" + answer));
 		return panel;
 	}
 

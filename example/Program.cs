@@ -71,6 +71,8 @@ public static class Program
 				GameObject go = Find(arg);
 				if (go == null)
 					Console.WriteLine("nothing to tap named " + arg);
+				else if (!Visible(go))
+					Console.WriteLine(arg + " is not on the screen");
 				else
 					Tap(go);
 				break;
@@ -84,7 +86,11 @@ public static class Program
 				Frames(1);
 				break;
 			case "wait":
-				Frames((int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) / Host.FrameTime));
+				float seconds;
+				if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					Frames((int)Math.Round(seconds / Host.FrameTime));
+				else
+					Console.WriteLine("wait SECONDS");
 				break;
 			case "show":
 				Console.Write(Show());
@@ -168,7 +174,7 @@ public static class Program
 
 	static bool Tappable(GameObject g)
 	{
-		return g.GetComponent<Click>() != null || g.GetComponent<CheatButtons>() != null || g.GetComponent<ButtonScaleUnityAds>() != null || g.GetComponent<PipeScript>() != null;
+		return g.GetComponent<Click>() != null || g.GetComponent<CheatButtons>() != null || g.GetComponent<ButtonScaleUnityAds>() != null || g.GetComponent<PipeScript>() != null || g.GetComponent<UIButton>() != null;
 	}
 
 	/// <summary>
@@ -226,7 +232,7 @@ public static class Program
 		{
 			Button_LevelChoice b = lm.li_levels[i];
 			int medals = b.checkers.Count(c => c.gameObject.activeSelf);
-			sb.Append(" " + b.name.Substring(b.name.Length - 2) + ":" + (b.isLocked ? "#" : b.checkers[4].gameObject.activeSelf ? "4" : medals.ToString()));
+			sb.Append(" " + b.name.Substring(b.name.IndexOf('-') + 1) + ":" + (b.isLocked ? "#" : b.checkers[4].gameObject.activeSelf ? "4" : medals.ToString()));
 		}
 		sb.Append("\n");
 	}
@@ -266,7 +272,10 @@ public static class Program
 		if (!LevelGenerator.isNormalMode)
 			sb.Append(string.Format(CultureInfo.InvariantCulture, "timer {0:0.0}/{1:0.0} s\n", gm.f_timer, gm.maxTime_Timer));
 		if (LevelGenerator.isHardMode)
-			sb.Append("stars " + new[] { ui.UIstars_1, ui.UIstars_2, ui.UIstars_3 }.Count(s => s.color.r == 1) + "/3\n");
+		{
+			UISprite[] stars = { ui.UIstars_1, ui.UIstars_2, ui.UIstars_3 };
+			sb.Append("stars " + stars.Count(s => s.color.r == 1) + "/3: " + string.Join(" ", stars.Select(s => s.spriteName + (s.color.r == 1 ? "" : " (lost)"))) + "\n");
+		}
 		if (LevelGenerator.isArcadeMode)
 			sb.Append("score " + gm.score + ", high score " + SaveVar.Instance.prefHighScore.val + "\n");
 		else

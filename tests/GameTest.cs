@@ -8,13 +8,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh install per test: engine, assets and plugin stand-ins cleared, a new prefs file, a fixed
-/// seed; then the program starts as from the command line.
+/// A fresh install per test: plugin stand-ins cleared and a new prefs file; each start resets the
+/// engine and seeds it, then starts the program as the command line does.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-	protected readonly string prefs = Path.GetTempFileName();
-	protected string seen = "";
+	readonly string prefs = Path.GetTempFileName();
 
 	protected GameTest()
 	{
@@ -46,15 +45,13 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Plays the commands (one per line) and returns what show prints after them; seen keeps all.
+	/// Plays the typed commands and returns what show prints after them.
 	/// </summary>
 	protected string Play(params string[] commands)
 	{
 		foreach (string c in commands)
 			Program.Run(c);
-		string s = Program.Show();
-		seen += s;
-		return s;
+		return Program.Show();
 	}
 
 	protected static SaveVar Save => SaveVar.Instance;
@@ -110,7 +107,8 @@ public abstract class GameTest : IDisposable
 		List<(PipeScript p, int from, int to)> path = new List<(PipeScript, int, int)>();
 		Assert.True(starts.Any(a => ends.Any(e => Find(a, 3, e, path, new HashSet<PipeScript>()))), "no path");
 		foreach ((PipeScript p, int from, int to) in path)
-			for (int i = 0; i < 4 && !(p.IsOpen(from) && p.IsOpen(to)); i++)
+			// a moving pipe ignores taps for a while
+			for (int i = 0; i < 30 && !(p.IsOpen(from) && p.IsOpen(to)); i++)
 				Program.Tap(p.gameObject);
 		return path.Count;
 	}

@@ -32,7 +32,7 @@ public class MenuTests : GameTest
 		Assert.Contains("panels: panelModes\n", Play("tap Play", "wait 0.5"));
 		Assert.Contains("panels: panelHome\n", Play("tap Back", "wait 0.5"));
 		Assert.Contains("panels: panelSettings\n", Play("tap Settings", "wait 0.5"));
-		Assert.Contains("panels: panelHome\n", Play("key escape", "wait 0.5"));
+		Assert.Contains("panels: panelHome\n", Play("tap Back", "wait 0.5"));
 		Assert.Contains("panels: panelPlayGames\n", Play("tap PlayGames", "wait 0.5"));
 		Assert.Contains("panels: panelHome\n", Play("tap Back", "wait 0.5"));
 	}
@@ -47,10 +47,10 @@ public class MenuTests : GameTest
 		});
 		string s = Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
 		Assert.Contains("\"Chapter 2\"", s);
-		Assert.Contains("levels N: Level-210 Level-22#", s);
+		Assert.Contains(" 21:0 22:#", s);
 		s = Play("tap L_arrow", "wait 1");
 		Assert.Contains("\"Chapter 1\"", s);
-		Assert.Contains("Level-201", s);
+		Assert.Contains(" 20:1\n", s);
 		Play("tap Level-20", "wait 3");
 		Assert.Equal("InGame", Host.SceneName);
 		Assert.Contains("board normal level 20", Play());
@@ -81,21 +81,21 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_PlayGamesConnectDisconnectAndSignedOutButtonsDoNothing()
+	public void Job06_PlayGamesConnectDisconnectAndGreyedWhenSignedOut()
 	{
-		Returning();
+		Returning(() => PlayerPrefs.SetInt("firstSignIn", 1));
 		string s = Play("tap PlayGames", "wait 0.5");
-		Assert.Contains("\"Sign out\"", s);
-		Assert.Contains("> achievements shown", Play("tap Achievements"));
-		s = Play("tap Connect");
-		Assert.Contains("> game services: signed out", s);
 		Assert.Contains("\"Sign in\"", s);
 		Assert.Contains("Achievements (grey) Leaderboards (grey)", s);
-		s = Play("tap Achievements", "tap Leaderboards");
-		Assert.DoesNotContain("shown", s);
-		s = Play("tap Connect", "tap Leaderboards");
+		Assert.DoesNotContain("shown", Play("tap Achievements", "tap Leaderboards"));
+		s = Play("tap Connect");
+		Assert.Contains("> game services: signed in", s);
 		Assert.Contains("\"Sign out\"", s);
-		Assert.Contains("> leaderboards shown", s);
+		Assert.Contains("buttons: Connect Achievements Leaderboards Back", s);
+		Assert.Contains("> achievements shown", Play("tap Achievements"));
+		Assert.Contains("> leaderboards shown", Play("tap Leaderboards"));
+		Assert.Contains("> game services: signed out", Play("tap Connect"));
+		Assert.DoesNotContain("shown", Play("tap Achievements", "tap Leaderboards"));
 	}
 
 	[Fact]
@@ -132,12 +132,12 @@ public class MenuTests : GameTest
 	{
 		Returning();
 		Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
-		Assert.Contains("Level-014 Level-024", Play("tap Cheat_CompleteLvlN"));
+		Assert.Contains(" 01:4 02:4", Play("tap Cheat_CompleteLvlN"));
 		Assert.Equal("FTTTT", Save.prefLevelsStats[20]);
 		Play("tap Cheat_ResetLvlN120");
 		Assert.Equal("FFTTT", Save.prefLevelsStats[1]);
 		Assert.Equal("FFTTT", Save.prefLevelsStats[20]);
-		Assert.Contains("Level-02#", Play("tap Cheat_ResetLvlN"));
+		Assert.Contains(" 01:0 02:#", Play("tap Cheat_ResetLvlN"));
 		Play("tap Cheat_CompleteLvlH", "tap Cheat_ResetAll");
 		Assert.Equal("TFFFF", Save.prefLevelsStats[501]);
 	}

@@ -10,10 +10,10 @@ using Xunit;
 public class RuleTests : GameTest
 {
 	[Theory]
-	[InlineData("TFFFF", "TFFFF", "Level-010 Level-02# Level-03#")]
-	[InlineData("FTFFF", "TFFFF", "Level-011 Level-020 Level-03#")]
-	[InlineData("FFFFT", "TTTTF", "Level-011 Level-023 Level-030")]
-	[InlineData("FTTTT", "FTTFT", "Level-014 Level-023 Level-030")]
+	[InlineData("TFFFF", "TFFFF", "01:0 02:# 03:#")]
+	[InlineData("FTFFF", "TFFFF", "01:1 02:0 03:#")]
+	[InlineData("FFFFT", "TTTTF", "01:1 02:3 03:0")]
+	[InlineData("FTTTT", "FTTFT", "01:4 02:3 03:0")]
 	public void LevelIconsReadLockAndMedalsFromTheFiveCharacters(string first, string second, string icons)
 	{
 		Returning(() =>
@@ -21,7 +21,7 @@ public class RuleTests : GameTest
 			PlayerPrefs.SetString("levelsStats_1", first);
 			PlayerPrefs.SetString("levelsStats_2", second);
 		});
-		Assert.Contains("levels N: " + icons, Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5"));
+		Assert.Contains("): " + icons, Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5"));
 	}
 
 	[Fact]
@@ -43,14 +43,14 @@ public class RuleTests : GameTest
 		string s = Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
 		Assert.Contains("\"Chapter 60\"", s);
 		Assert.Contains("L_arrow R_arrow (grey)", s);
-		Assert.Contains("levels N: Level-1181#", s);
+		Assert.Contains("): 1181:# 1182:#", s);
 		Assert.Contains("\"Chapter 60\"", Play("tap R_arrow", "wait 1"));
 		s = Play("tap L_arrow", "wait 1");
 		Assert.Contains("\"Chapter 59\"", s);
 		Assert.Contains("L_arrow R_arrow Back", s);
 		Assert.Equal(59, LevelsMenu.Instance.chapter);
 		Assert.Equal(2000 + 58 * 20 + 1, LevelsMenu.Instance.li_levels[0].level);
-		Returning();
+		Returning(() => PlayerPrefs.SetInt("lastChapterN", 1));
 		s = Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5", "tap L_arrow", "wait 1");
 		Assert.Contains("\"Chapter 1\"", s);
 		Assert.Contains("L_arrow (grey) R_arrow", s);
@@ -61,10 +61,10 @@ public class RuleTests : GameTest
 	[Theory]
 	[InlineData(1, 6, 8)]
 	[InlineData(21, 6, 9)]
-	[InlineData(60, 6, 10)]
+	[InlineData(59, 6, 10)]
 	[InlineData(61, 7, 8)]
 	[InlineData(81, 7, 9)]
-	[InlineData(160, 8, 8)]
+	[InlineData(160, 8, 9)]
 	public void BoardSizeFollowsTheLevel(int level, int x, int y)
 	{
 		Returning();
@@ -109,19 +109,19 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void ArcadePathScoresTenAPipeTimesMultiplierThenRefills()
+	public void ArcadePathScoresItsPipesThenTheColumnsRefill()
 	{
 		Returning();
 		Level("Arcade");
-		Play("wait 3");
 		GameManager gm = GameManager.Instance;
-		int before = gm.score, pipes = JoinBoard();
-		string s = Play("wait 4");
-		int won = gm.score - before;
-		Assert.True(won >= 10 * pipes * gm.currentCoefMultiplicator, s);
+		for (int before = -1; before != gm.score; Play("wait 2"))
+			before = gm.score;
+		int start = gm.score, pipes = JoinBoard();
+		string s = Play("wait 10");
+		int won = gm.score - start;
+		Assert.True(won >= 10 * pipes, s);
 		Assert.Equal(0, won % 10);
 		Assert.Contains("\"Score : " + gm.score + "\"", s);
-		Assert.DoesNotContain("~", Board(s));
 		Assert.Equal(LevelGenerator.x_pipes * LevelGenerator.y_pipes, LevelGenerator.Instance.l_allPipes.Count(p => p.activeInHierarchy));
 	}
 

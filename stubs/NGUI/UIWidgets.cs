@@ -1,4 +1,5 @@
-// Stand-in for NGUI: the widgets (UIRect, UIWidget, UISprite, UILabel, UITexture), UIPanel and UIToggle, as state holders.
+// Stand-in for NGUI: the widgets (UIRect, UIWidget, UISprite, UILabel, UITexture), UIPanel, UIToggle and UIButton, as state holders.
+using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour {
@@ -48,4 +49,13 @@ public class UIPanel : UIRect {
 
 public class UIToggle : MonoBehaviour {
 	public bool startsActive;
+}
+
+// A tap runs the delegates the inspector set on the button.
+public class UIButton : MonoBehaviour {
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick() {
+		EventDelegate.Execute(onClick);
+	}
 }
