@@ -1,3 +1,4 @@
+// Stand-in for the Unity editor's InGame scene: its objects and what the inspector set on them.
 using EnergyBarToolkit;
 using UnityEngine;
 using T = Click.EnumButtonType;

@@ -1,3 +1,4 @@
+// Stand-in for the Unity editor's Menu scene: the managers kept across scenes, the home screen and its panels.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
