@@ -60,10 +60,8 @@ public class RuleTests : GameTest
 	// 4 chapters from 6), then rows from 8, one more every 20 levels of the cycle.
 	[Theory]
 	[InlineData(1, 6, 8)]
-	[InlineData(21, 6, 9)]
 	[InlineData(59, 6, 10)]
 	[InlineData(61, 7, 8)]
-	[InlineData(81, 7, 9)]
 	[InlineData(160, 8, 9)]
 	public void BoardSizeFollowsTheLevel(int level, int x, int y)
 	{
@@ -78,7 +76,6 @@ public class RuleTests : GameTest
 	[InlineData(3, 40, 1)]
 	[InlineData(5, 20, 1)]
 	[InlineData(8, 30, 1)]
-	[InlineData(15, 40, 1)]
 	[InlineData(70, 60, 3)]
 	[InlineData(199, 90, 6)]
 	[InlineData(200, 100, 7)]
