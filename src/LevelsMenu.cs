@@ -59,7 +59,7 @@ public class LevelsMenu : MonoBehaviour
 				ChargePanel (difficulty, chapter);
 		}
 
-    void Start ()
+    void OnEnable ()
     {
 				SaveVar.Instance.prefLevelsStats.onchange += ReloadChapter;
     }
@@ -188,6 +188,9 @@ public class LevelsMenu : MonoBehaviour
             }
         }
 
+        // chapter is stored before the buttons are refilled: a level they open raises onchange,
+        // and ReloadChapter must redraw the chapter coming in.
+        chapter = chapitre;
         if (direction == 0)
         {
             // Only the first Count-20 buttons belong to the visible grid; the last 20 form the
@@ -250,11 +253,13 @@ public class LevelsMenu : MonoBehaviour
                 }
                 li_levels [a - 1].ChangeChapter ();
             }
+            // the page leaving keeps the offset of its own chapter
+            int coefAddLeft = chapitre - direction <= SaveVar.ChaptersPerMode ? 0 : 2000 * (coefMode + 1);
             for (int a = 21; a < li_levels.Count + 1; a++)
             {
                 // The second grid is filled with the chapter being left (chapitre minus
                 // direction), so it can slide out while the new one slides in.
-                li_levels [a - 1].level = 20 * (chapitre -1- direction) + (a - 20) + SaveVar.ChaptersPerMode * 20 * coefMode + coefAddChap;
+                li_levels [a - 1].level = 20 * (chapitre -1- direction) + (a - 20) + SaveVar.ChaptersPerMode * 20 * coefMode + coefAddLeft;
                 if (20 * (chapitre - 1 - direction) + (a - 20) < 10)
                 {
                     li_levels [a - 1].levelName = 20 * (chapitre - 1 - direction) + (a - 20);
@@ -289,9 +294,6 @@ public class LevelsMenu : MonoBehaviour
             grid2.PlayForward ();
         }
         label_chap.text = string.Format (ts_chapter.str, chapitre);
-        // chapter is stored only after the buttons are refilled, so ReloadChapter redraws the
-        // chapter now on screen.
-        chapter = chapitre;
 				SaveVar.Instance.Change_XPipes(chapitre);
     }
 

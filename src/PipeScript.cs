@@ -136,7 +136,7 @@ public class PipeScript : MonoBehaviour {
 	void OnClick()
 	{
 		GameManager gm = GameManager.Instance;
-		if (gm.b_isEnd || gm.b_isPause || b_isMoving)
+		if (gm.b_isEnd || gm.b_isPause || gm.s_pausePanel.isTuto || b_isMoving)
 			return;
 
 		// a quarter turn clockwise

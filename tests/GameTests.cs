@@ -125,6 +125,10 @@ public class GameTests : GameTest
 		string s = Level("Normal", "Level-02");
 		Assert.Contains("(time stopped)", s);
 		Assert.Contains("\"Creatures\"", s);
+		PipeScript pipe = GameManager.Instance.s_startPipe;
+		int turn = pipe.Rotation();
+		Program.Tap(pipe.gameObject);
+		Assert.Equal(turn, pipe.Rotation());
 		s = Play("tap OK", "wait 1");
 		Assert.DoesNotContain("Creatures", s);
 		Assert.DoesNotContain("time stopped", s);

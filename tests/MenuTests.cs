@@ -54,6 +54,11 @@ public class MenuTests : GameTest
 		Play("tap Level-20", "wait 3");
 		Assert.Equal("InGame", Host.SceneName);
 		Assert.Contains("board normal level 20", Play());
+		Returning(() => PlayerPrefs.SetInt("lastChapterN", 26));
+		s = Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5", "tap L_arrow", "wait 1");
+		Assert.Contains("\"Chapter 25\"", s);
+		Assert.Contains("): 481:#", s);
+		Assert.Equal("TFFFF", Save.prefLevelsStats[501]);
 	}
 
 	[Fact]
@@ -131,9 +136,11 @@ public class MenuTests : GameTest
 	public void Job09_CheatButtonsRewriteTheChapterStats()
 	{
 		Returning();
-		Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
+		Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5", "tap Back", "wait 0.5", "tap Normal", "wait 0.5");
 		Assert.Contains(" 01:4 02:4", Play("tap Cheat_CompleteLvlN"));
 		Assert.Equal("FTTTT", Save.prefLevelsStats[20]);
+		Assert.Contains("): 21:0 22:#", Play("tap R_arrow", "wait 1"));
+		Play("tap L_arrow", "wait 1");
 		Play("tap Cheat_ResetLvlN120");
 		Assert.Equal("FFTTT", Save.prefLevelsStats[1]);
 		Assert.Equal("FFTTT", Save.prefLevelsStats[20]);
