@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong = 2 }
 
-	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
+	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public Style style = Style.Once;
 	public float delay;
 	public float duration = 1f;
@@ -15,11 +15,6 @@ public abstract class UITweener : MonoBehaviour {
 	float mDirection = 1f;
 	bool mStarted;
 	float mStartTime;
-
-	public float tweenFactor {
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
 
 	public void PlayForward() { Play(true); }
 
@@ -52,10 +47,7 @@ public abstract class UITweener : MonoBehaviour {
 		if (time < mStartTime) return;
 
 		mFactor += duration == 0f ? mDirection : mDirection * delta / duration;
-		if (style == Style.Loop) {
-			if (mFactor > 1f || mFactor < 0f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong) {
+		if (style == Style.PingPong) {
 			if (mFactor > 1f) {
 				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
 				mDirection = -mDirection;

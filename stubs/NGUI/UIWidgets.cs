@@ -26,7 +26,7 @@ public class UIWidget : UIRect {
 }
 
 public class UIBasicSprite : UIWidget {
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Flip { Nothing, Vertically = 2 }
 
 	public Flip flip = Flip.Nothing;
 }

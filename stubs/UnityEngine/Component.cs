@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Component, Behaviour (enabled) and Transform (hierarchy and
 // position; world position = parent's position + parent's world scale x local position, no rotation).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,25 +19,9 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(System.Type type)
-		{
-			return gameObject.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return gameObject.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -49,11 +32,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return gameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			gameObject.SendMessage(methodName, value);
 		}
 	}
 
@@ -76,7 +54,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform p;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -118,34 +96,6 @@ namespace UnityEngine
 			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
-		// A direct child by name, or a path of names separated by '/'.
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				t = t.children.Find(c => c.name == part);
-				if (t == null)
-					return null;
-			}
-			return t;
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			Vector3 pos = position, scale = lossyScale, euler = eulerAngles;
@@ -163,11 +113,6 @@ namespace UnityEngine
 			}
 			if (wasActive != gameObject.activeInHierarchy)
 				Host.Refresh(gameObject, true);
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
 		}
 	}
 }

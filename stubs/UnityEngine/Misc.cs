@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float time { get { return (float)now; } }
 		public static float unscaledTime { get { return (float)unscaledNow; } }
 	}
 
@@ -111,8 +110,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message)
 		{
-			if (Host.Verbose)
-				Console.Error.WriteLine(message);
 		}
 
 		public static void LogWarning(object message)
@@ -257,21 +254,16 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force = 0,
-		Impulse = 1,
-		VelocityChange = 2,
-		Acceleration = 5
+		Impulse = 1
 	}
 
-	// No simulation: forces only add to velocity.
+	// No simulation: forces are ignored.
 	public sealed class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public Vector3 velocity;
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			velocity += force;
 		}
 	}
 
@@ -283,26 +275,18 @@ namespace UnityEngine
 		{
 			bools[name] = value;
 		}
-
-		public bool GetBool(string name)
-		{
-			return bools.TryGetValue(name, out bool b) && b;
-		}
 	}
 
 	public sealed class ParticleSystem : Component
 	{
 		public float duration = 5f;
-		public bool isPlaying;
 
 		public void Play()
 		{
-			isPlaying = true;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
 		}
 	}
 
@@ -336,16 +320,6 @@ namespace UnityEngine
 			playing = true;
 			end = Time.unscaledNow + (clip == null ? 0 : clip.length);
 			Host.Record("sound play " + Name(clip) + (loop ? " (loop)" : ""));
-		}
-
-		public void PlayDelayed(float delay)
-		{
-			Play();
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
-			Host.Record("sound play " + Name(clip));
 		}
 
 		public void Stop()

@@ -14,11 +14,6 @@ namespace UnityEngine
 			return Host.StartCoroutine(this, routine, null);
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return Host.StartCoroutine(this, (IEnumerator)Host.Call(this, methodName), methodName);
-		}
-
 		// The method is found by name (private too) and given the one argument.
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -31,17 +26,6 @@ namespace UnityEngine
 			foreach (Coroutine co in Host.coroutines.ToArray())
 				if (co.owner == this && co.method == methodName)
 					Host.Stop(co);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == this)
-				Host.Stop(routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Host.StopAll(this);
 		}
 	}
 

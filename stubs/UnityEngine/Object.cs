@@ -84,11 +84,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Host.Clone(original, null);
-		}
-
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
 			return (T)Host.Clone(original, parent);
