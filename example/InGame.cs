@@ -10,6 +10,8 @@ public static partial class Scenes
 		GameObject root = Root("UI Root (InGame)");
 		GameManager gm = Add<GameManager>(Obj("GameManager", null));
 		LevelGenerator lg = Add<LevelGenerator>(Obj("LevelGenerator", null));
+		// the reminders are scheduled again when the app leaves during a level too
+		Obj("IOSLocalNotif", null, typeof(IOSLocalNotif));
 
 		// ---------- board, gauges and effects (game camera) ----------
 		GameObject game = Obj("GameCamera", root, typeof(Camera));

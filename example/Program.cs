@@ -8,8 +8,8 @@ using EnergyBarToolkit;
 using UnityEngine;
 
 /// <summary>
-/// Commands, one per line: tap NAME[#k], key escape, wait SECONDS, show, quit.
-/// Options: --seed N, --amazon, --lang NAME, --prefs FILE.
+/// Commands, one per line: tap NAME[#k], key escape, key home, wait SECONDS, show, quit.
+/// Options: --seed N, --amazon, --lang NAME, --prefs FILE, --cloud FILE.
 /// </summary>
 public static class Program
 {
@@ -22,8 +22,17 @@ public static class Program
 			{
 				case "--seed": UnityEngine.Random.InitState(int.Parse(args[++i])); break;
 				case "--amazon": AndroidPlugin.Core.amazon = true; break;
-				case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true); break;
+				case "--lang":
+					SystemLanguage language;
+					if (!Enum.TryParse(args[++i], true, out language))
+					{
+						Console.Error.WriteLine("unknown language " + args[i]);
+						return;
+					}
+					Application.systemLanguage = language;
+					break;
 				case "--prefs": Host.PrefsPath = args[++i]; break;
+				case "--cloud": CloudServers.Path = args[++i]; break;
 				default: Console.Error.WriteLine("unknown option " + args[i]); return;
 			}
 		}
@@ -36,6 +45,7 @@ public static class Program
 			if (!Run(line))
 				break;
 		}
+		PlayerPrefs.Save();
 		// the game quit itself: what the world noticed last
 		if (Host.QuitRequested)
 		{
@@ -50,6 +60,7 @@ public static class Program
 	/// </summary>
 	public static void Start()
 	{
+		CloudServers.Read();
 		Scenes.Register();
 		Host.LoadScene("Menu");
 		Cloud.CloudSync.Attach(CloudManagerCollection.Instance);
@@ -77,13 +88,20 @@ public static class Program
 					Tap(go);
 				break;
 			case "key":
-				if (arg != "escape")
+				if (arg == "escape")
 				{
-					Console.WriteLine("unknown key " + arg);
-					break;
+					Host.PressKey(KeyCode.Escape);
+					Frames(1);
 				}
-				Host.PressKey(KeyCode.Escape);
-				Frames(1);
+				// the app goes to the background for a frame and comes back
+				else if (arg == "home")
+				{
+					Host.ApplicationPause(true);
+					Frames(1);
+					Host.ApplicationPause(false);
+				}
+				else
+					Console.WriteLine("unknown key " + arg);
 				break;
 			case "wait":
 				float seconds;
@@ -98,7 +116,7 @@ public static class Program
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("commands: tap NAME[#k], key escape, wait SECONDS, show, quit");
+				Console.WriteLine("commands: tap NAME[#k], key escape, key home, wait SECONDS, show, quit");
 				break;
 		}
 		return !Host.QuitRequested;
@@ -190,6 +208,9 @@ public static class Program
 		List<string> labels = all.Select(g => g.GetComponent<UILabel>()).Where(l => l != null && l.text != "" && l.transform.parent.GetComponent<Button_LevelChoice>() == null).Select(l => "\"" + l.text + "\"").ToList();
 		if (labels.Count > 0)
 			sb.Append("labels: " + string.Join("  ", labels) + "\n");
+		List<string> textures = all.Select(g => g.GetComponent<UITexture>()).Where(t => t != null && t.mainTexture != null).Select(t => t.mainTexture.name).ToList();
+		if (textures.Count > 0)
+			sb.Append("textures: " + string.Join(" ", textures) + "\n");
 		List<string> buttons = all.Where(g => Tappable(g) && g.GetComponent<Button_LevelChoice>() == null && g.GetComponent<PipeScript>() == null).Select(g => g.name + Look(g)).ToList();
 		if (buttons.Count > 0)
 			sb.Append("buttons: " + string.Join(" ", buttons) + "\n");

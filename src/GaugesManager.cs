@@ -24,7 +24,7 @@ public class GaugesManager : MonoBehaviour {
 	/// </summary>
 	public void GaugeGenerator()
 	{
-		int n = System.Math.Max(1, System.Math.Min(LevelGenerator.y_pipes / 2, l_allGauge.Count));
+		int n = System.Math.Min(LevelGenerator.y_pipes / 2, l_allGauge.Count);
 		l_allGaugeSelected.Clear();
 		for (int i = 0; i < l_allGauge.Count; i++)
 		{

@@ -47,10 +47,10 @@ public class LevelGenerator : MonoBehaviour {
 	{
 		isArcadeMode = SaveVar.isArcadeMode;
 		isHardMode = SaveVar.isHardMode;
-		isNormalMode = SaveVar.isNormalMode || (!isHardMode && !isArcadeMode);
+		isNormalMode = SaveVar.isNormalMode;
 		b_needCreatures = !isArcadeMode;
-		x_pipes = System.Math.Max(SaveVar.xPipes, SaveVar.min_X_Pipes);
-		y_pipes = System.Math.Max(SaveVar.yPipes, SaveVar.min_Y_Pipes);
+		x_pipes = SaveVar.xPipes;
+		y_pipes = SaveVar.yPipes;
 	}
 
 	void Generate()
@@ -118,7 +118,7 @@ public class LevelGenerator : MonoBehaviour {
 	/// </summary>
 	void Path()
 	{
-		int d = System.Math.Max(1, System.Math.Min(SaveVar.deviations, System.Math.Min(x_pipes, y_pipes - 1)));
+		int d = System.Math.Min(SaveVar.deviations, System.Math.Min(x_pipes, y_pipes - 1));
 		List<int> cols = Pick(d, 0, x_pipes);
 		// rows where the descents stop, top to bottom
 		List<int> rows = Pick(d - 1, 1, y_pipes - 1);

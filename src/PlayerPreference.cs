@@ -9,7 +9,6 @@ public class PlayerPreference : ScriptableObject
 	public string key;
 	public int defaultValue;
 
-	public event Action<int> onchange = v => {};
 	Action changed = () => {};
 
 	public int val
@@ -18,8 +17,6 @@ public class PlayerPreference : ScriptableObject
 		set
 		{
 			PlayerPrefs.SetInt(key, value);
-			PlayerPrefs.Save();
-			onchange(value);
 			changed();
 		}
 	}

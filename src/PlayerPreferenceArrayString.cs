@@ -19,7 +19,6 @@ public class PlayerPreferenceArrayString : ScriptableObject
 		set
 		{
 			PlayerPrefs.SetString(key + "_" + index, value);
-			PlayerPrefs.Save();
 			onchange(index, value);
 			changed();
 		}

@@ -10,7 +10,6 @@ public class PlayerPreferenceBool : ScriptableObject
 	public bool defaultValue;
 
 	public event Action<bool> onchange = v => {};
-	Action changed = () => {};
 
 	public bool val
 	{
@@ -18,14 +17,7 @@ public class PlayerPreferenceBool : ScriptableObject
 		set
 		{
 			PlayerPrefs.SetInt(key, value ? 1 : 0);
-			PlayerPrefs.Save();
 			onchange(value);
-			changed();
 		}
-	}
-
-	public void addOnChange(Action callback)
-	{
-		changed += callback;
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,23 +8,12 @@ public class PlayerPreferenceString : ScriptableObject
 	public string key;
 	public string defaultValue;
 
-	public event Action<string> onchange = v => {};
-	Action changed = () => {};
-
 	public string val
 	{
 		get { return PlayerPrefs.GetString(key, defaultValue); }
 		set
 		{
 			PlayerPrefs.SetString(key, value);
-			PlayerPrefs.Save();
-			onchange(value);
-			changed();
 		}
-	}
-
-	public void addOnChange(Action callback)
-	{
-		changed += callback;
 	}
 }

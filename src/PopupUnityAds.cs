@@ -31,11 +31,7 @@ public class PopupUnityAds : MonoBehaviour
 
 	void VideoEnd(ShowResult result)
 	{
-		if (result != ShowResult.Finished)
-		{
-			GameManager.Instance.Show_GameOver();
-		}
-		else if (SaveVar.isArcadeMode)
+		if (SaveVar.isArcadeMode)
 		{
 			GameManager.Instance.Arcade_SecondeChance();
 		}

@@ -122,29 +122,11 @@ public class SoundEventManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fades the loop out over fade seconds of real time; fade &lt;= 0 stops it now.
+	/// Stops the loop now; no caller asks for a fade.
 	/// </summary>
 	public void StopLoop(RefAudioClip r, float fade)
 	{
-		if (fade <= 0)
-		{
-			StopLoopNow(r);
-		}
-		else if (Loop(r) != null)
-		{
-			StartCoroutine(FadeOut(Loop(r), fade));
-		}
-	}
-
-	IEnumerator FadeOut(AudioSource s, float fade)
-	{
-		for (float t = fade; t > 0; t -= Time.unscaledDeltaTime)
-		{
-			s.volume = t / fade;
-			yield return null;
-		}
-		s.Stop();
-		s.volume = 1f;
+		StopLoopNow(r);
 	}
 
 	public void StopLoopNow(RefAudioClip r)

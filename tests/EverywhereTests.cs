@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -25,22 +26,40 @@ public class EverywhereTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_SignInMergesCloudProgressAndUploadsAfterCloudReset()
+	public void Job22_SecondInstallGetsProgressBackFromTheCloudFileAndUploadsAfterReset()
 	{
-		string s = Returning(() =>
+		string cloud = Path.GetTempFileName(), other = Path.GetTempFileName();
+		File.WriteAllText(other, "");
+		NewPlayer(() =>
 		{
-			AndroidPlugin.GameServices.AppState.store[0] = Encoding.UTF8.GetBytes("FTFFF" + "FFFTF" + "|700");
-			PlayerPrefs.SetString("levelsStats_1", "FFFFT");
+			CloudServers.Path = cloud;
+			PlayerPrefs.SetInt("highScore", 700);
 		});
-		Assert.Equal("FTFFT", Save.prefLevelsStats[1]);
-		Assert.Equal("FFFTF", Save.prefLevelsStats[2]);
+		Play("tap Play", "wait 3");
+		JoinBoard();
+		Play("wait 6");
+		// another phone: only the file holds the cloud
+		AndroidPlugin.GameServices.AppState.store.Clear();
+		Cloud.CloudSync.stored = null;
+		Launch(() =>
+		{
+			Host.PrefsPath = other;
+			CloudServers.Path = cloud;
+			PlayerPrefs.SetInt("firstLaunch", 0);
+			PlayerPrefs.SetString("tuto", "FFFF");
+			PlayerPrefs.SetString("levelsStats_1", "FTFFF");
+		});
+		string s = Play("wait 4");
+		Assert.Contains("> cloud load 0: 12004 bytes", s);
+		Assert.Contains("> cloud download 12004 bytes", s);
+		Assert.Contains("): 01:2 02:0 03:#", Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5"));
 		Assert.Equal(700, Save.prefHighScore.val);
-		Assert.Contains("> cloud save 0: 12004 bytes", s);
-		Assert.StartsWith("FTFFTFFFTF", Encoding.UTF8.GetString(AndroidPlugin.GameServices.AppState.store[0]));
-		Play("tap Settings", "wait 0.5", "tap ResetCloud", "key escape", "wait 0.5", "tap PlayGames", "wait 0.5");
+		Play("key escape", "wait 0.5", "key escape", "wait 0.5", "tap Settings", "wait 0.5", "tap ResetCloud", "key escape", "wait 0.5", "tap PlayGames", "wait 0.5");
 		s = Play("tap Connect", "tap Connect");
 		Assert.Contains("> cloud save 0: 12004 bytes", s);
 		Assert.EndsWith("|700", Encoding.UTF8.GetString(AndroidPlugin.GameServices.AppState.store[0]));
+		File.Delete(cloud);
+		File.Delete(other);
 	}
 
 	[Fact]
@@ -58,7 +77,7 @@ public class EverywhereTests : GameTest
 		string s = Returning(() => AndroidPlugin.Core.amazon = true);
 		Assert.DoesNotContain("game services", s);
 		Assert.DoesNotContain("promo shown", s);
-		Assert.Equal("logo_amazon", Program.Find("Logo").GetComponent<UITexture>().mainTexture.name);
+		Assert.Contains("textures: logo_amazon\n", s);
 		Assert.Equal(0.5f, Program.Find("SPR_moreGames").GetComponent<UISprite>().leftAnchor.relative);
 		Assert.DoesNotContain("game services", Play("tap PlayGames", "wait 0.5", "tap Connect"));
 		Assert.DoesNotContain("cloud save", Play("key escape", "wait 0.5", "tap Settings", "wait 0.5", "tap ResetCloud"));
@@ -70,8 +89,7 @@ public class EverywhereTests : GameTest
 		string s = NewPlayer();
 		string[] hours = Regex.Matches(s, "> notification in (\\d+) h: .*Pipe Puzzle").Select(m => m.Groups[1].Value).ToArray();
 		Assert.Equal(new[] { "24", "72", "168", "336", "504", "672", "840" }, hours);
-		Host.ApplicationPause(true);
-		Assert.Equal(7, Regex.Matches(Play(), "> notification in").Count);
+		Assert.Equal(7, Regex.Matches(Play("key home"), "> notification in").Count);
 		Assert.Equal(7, UnityEngine.iOS.NotificationServices.scheduledLocalNotifications.Length);
 	}
 
@@ -81,7 +99,7 @@ public class EverywhereTests : GameTest
 		string s = Returning();
 		Assert.Contains("> video 0 loaded", s);
 		Assert.Contains("> cloud load 0: empty", s);
-		Assert.Contains("> url https://example.com/app-of-the-day", Play("tap AppOfTheDay", "wait 1"));
+		Assert.Contains("> url https://example.com/apps/app-of-the-day", Play("tap AppOfTheDay", "wait 1"));
 		Assert.Contains("\"Sign out\"", Play("tap PlayGames", "wait 0.5"));
 	}
 

@@ -19,7 +19,6 @@ public abstract class GameTest : IDisposable
 	{
 		File.WriteAllText(prefs, "");
 		AndroidPlugin.GameServices.AppState.store.Clear();
-		AndroidPlugin.GameServices.Leaderboards.best.Clear();
 		Cloud.CloudSync.stored = null;
 	}
 
@@ -33,6 +32,7 @@ public abstract class GameTest : IDisposable
 		Scenes.Reset();
 		AndroidPlugin.Core.amazon = false;
 		Host.PrefsPath = prefs;
+		CloudServers.Path = null;
 		UnityEngine.Random.InitState(7);
 		before?.Invoke();
 		Program.Start();

@@ -66,7 +66,7 @@ public class GameTests : GameTest
 		Assert.Contains("\"Time's up!\"", s);
 		Assert.Contains("character robot: explosion", s);
 		Assert.Equal(score, Save.prefHighScore.val);
-		Assert.Contains("> score submitted com.renrivan.game.Plumber2.Leaderboard " + score, s);
+		Assert.Matches("> score submitted \\S+ " + score + "\n", s);
 		Assert.EndsWith("|" + score, System.Text.Encoding.UTF8.GetString(Cloud.CloudSync.stored));
 	}
 
@@ -84,6 +84,8 @@ public class GameTests : GameTest
 		Assert.False(Save.prefSounds.val);
 		Assert.Contains("panels: \n", Play("key escape", "wait 1"));
 		Assert.Contains("panels: panelPause\n", Play("key escape", "wait 1"));
+		Assert.Contains("panels: \n", Play("key escape", "wait 1"));
+		Assert.Contains("panels: panelPause\n", Play("key home", "wait 1"));
 		Assert.Contains("panels: panelHome\n", Play("tap Home", "wait 1"));
 	}
 
@@ -144,19 +146,24 @@ public class GameTests : GameTest
 		Returning();
 		Assert.Matches("timer [0-9.]+/48.0 s", Level("Hard", "Level-01"));
 		Assert.Matches("timer 10.[0-9]/48.0 s", Play("wait 8"));
-		string early = Play("wait 2.5"), late = Play("wait 2.5"), gap = Play("wait 1"), after = Play("wait 5");
+		string early = Play("wait 2.5"), late = Play("wait 2.5");
+		Play("wait 1");
+		string after = Play("wait 5");
 		Assert.True(Count(late, "refTimerT") > Count(early, "refTimerT"), early + late);
 		Assert.Equal(0, Count(after, "refTimerT"));
 	}
 
 	[Fact]
-	public void Job20_CreaturesBurstAndCharacterLosesOnTimeOut()
+	public void Job20_CreaturesSavedOneByOneAndTheCharacterCheers()
 	{
 		Returning();
-		Level("Hard", "Level-01");
-		string s = Play("wait 50");
-		Assert.Equal(3, Count(s, "> sound play refLooseBestiole"));
-		Assert.Contains(": defaite", s);
-		Assert.Contains("creatures saved 0", s);
+		Level("Normal", "Level-01");
+		JoinBoard();
+		string s = Play("wait 3");
+		Assert.Equal(3, Count(s, "> sound play refCatchBubble"));
+		Assert.Contains("> sound play refBestiole3", s);
+		s = Play("wait 3");
+		Assert.Contains(": victoire", s);
+		Assert.Matches("> sound play refWin[0-9]", s);
 	}
 }

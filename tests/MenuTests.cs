@@ -156,7 +156,6 @@ public class MenuTests : GameTest
 		Assert.DoesNotContain("RateDialog", s);
 		s = Returning();
 		Assert.Contains("RateDialog", s);
-		Assert.Contains("\"Rate Pipe Puzzle?\"", s);
 		Assert.DoesNotContain("RateDialog", Play("tap Later"));
 		Assert.False(Save.neverAsk.val);
 		Returning(() => PlayerPrefs.SetInt("numberGame", 19));

@@ -4,7 +4,6 @@ using UnityEngine;
 public class AppOfTheDayU5 : MonoBehaviour {
 	public static AppOfTheDayU5 Instance;
 
-	public string url = "https://example.com/app-of-the-day";
 	string key;
 
 	void Awake() {
@@ -21,7 +20,8 @@ public class AppOfTheDayU5 : MonoBehaviour {
 		this.key = key;
 	}
 
+	// The page of the app the service reported.
 	public void Clicked() {
-		if (key != null) Application.OpenURL(url);
+		if (key != null) Application.OpenURL("https://example.com/apps/" + key);
 	}
 }

@@ -23,7 +23,6 @@ public class PluginScript : MonoBehaviour {
 
 	// The ad network loads one rewarded video and reports it to the event handler.
 	void Start() {
-		if (Instance != this) return;
 		EventHandler handler = FindObjectOfType<EventHandler>();
 		if (handler != null) handler.Adskit_onVideoLoaded(0);
 	}

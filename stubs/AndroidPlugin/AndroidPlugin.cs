@@ -44,11 +44,13 @@ namespace AndroidPlugin {
 
 			public static void resolve(int key, string version, byte[] data) {
 				store[key] = data;
+				CloudServers.Write();
 				Host.Record("cloud resolve " + key + ": " + data.Length + " bytes");
 			}
 
 			public static void updateImmediate(int key, byte[] data) {
 				store[key] = data;
+				CloudServers.Write();
 				Host.Record("cloud save " + key + ": " + data.Length + " bytes");
 			}
 		}
@@ -64,16 +66,11 @@ namespace AndroidPlugin {
 		}
 
 		public static class Leaderboards {
-			// Best score per leaderboard.
-			public static Dictionary<string, long> best = new Dictionary<string, long>();
-
 			public static void showAll() {
 				Host.Record("leaderboards shown");
 			}
 
 			public static void submitScore(string id, long score) {
-				long old;
-				if (!best.TryGetValue(id, out old) || score > old) best[id] = score;
 				Host.Record("score submitted " + id + " " + score);
 			}
 		}

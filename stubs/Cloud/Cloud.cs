@@ -25,6 +25,7 @@ namespace Cloud {
 				byte[] bytes = new byte[data.length()];
 				data.fill(bytes, 0);
 				stored = bytes;
+				CloudServers.Write();
 				Host.Record("cloud upload " + bytes.Length + " bytes");
 			});
 		}

@@ -1,4 +1,4 @@
 // Stand-in for Unity Ads: the result of showing an ad.
 namespace UnityEngine.Advertisements {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Finished }
 }

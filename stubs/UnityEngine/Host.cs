@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static bool MouseHeld;
 		public static string PrefsPath = "playerprefs.txt";
 		public static bool QuitRequested;
-		// Prints Debug.Log output to standard error.
-		public static bool Verbose;
 
 		public static string SceneName { get; private set; }
 
@@ -147,7 +145,7 @@ namespace UnityEngine
 		}
 
 		// Destroys everything (DontDestroyOnLoad too) and clears all engine state. Registered scenes
-		// and Verbose stay.
+		// stay.
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())

@@ -301,7 +301,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
 		bool playing;
 		double end;
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: PlayerPrefs, kept in the text file Host.PrefsPath, one entry a
-// line: kind (i, f, s), key and value separated by tabs, with \\ \t \n \r escaped. Every change is
-// written through; the file is read on first use and again whenever Host.PrefsPath changes.
+// line: kind (i, s), key and value separated by tabs, with \\ \t \n \r escaped. As in the engine,
+// values live in memory and are written on Save() and when the program ends (Unload); the file is
+// read on first use and again whenever Host.PrefsPath changes.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -18,13 +19,18 @@ namespace UnityEngine
 			get
 			{
 				if (data == null || loadedFrom != Host.PrefsPath)
+				{
+					Unload();
 					Load();
+				}
 				return data;
 			}
 		}
 
+		// Writes what is loaded, then forgets it.
 		internal static void Unload()
 		{
+			Save();
 			data = null;
 		}
 
@@ -42,8 +48,6 @@ namespace UnityEngine
 				string key = Unescape(part[1]), value = Unescape(part[2]);
 				if (part[0] == "i")
 					data[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (part[0] == "f")
-					data[key] = float.Parse(value, CultureInfo.InvariantCulture);
 				else
 					data[key] = value;
 			}
@@ -70,12 +74,15 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
+		// Writes what is loaded where it was read from; nothing loaded, nothing to write.
 		public static void Save()
 		{
+			if (data == null)
+				return;
 			StringBuilder sb = new StringBuilder();
-			foreach (KeyValuePair<string, object> e in Data)
+			foreach (KeyValuePair<string, object> e in data)
 			{
-				string kind = e.Value is int ? "i" : e.Value is float ? "f" : "s";
+				string kind = e.Value is int ? "i" : "s";
 				sb.Append(kind).Append('\t').Append(Escape(e.Key)).Append('\t');
 				sb.Append(Escape(System.Convert.ToString(e.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}
@@ -85,17 +92,11 @@ namespace UnityEngine
 		static void Set(string key, object value)
 		{
 			Data[key] = value;
-			Save();
 		}
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "")
@@ -108,31 +109,9 @@ namespace UnityEngine
 			Set(key, value);
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, value);
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Set(key, value ?? "");
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Data.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (Data.Remove(key))
-				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Data.Clear();
-			Save();
 		}
 	}
 }
