@@ -56,7 +56,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The player starts: the first scene loads and the cloud library takes up its data block.
+	/// The player starts: the cloud servers read their file (with --cloud), the first scene loads
+	/// and the cloud library takes up its data block.
 	/// </summary>
 	public static void Start()
 	{
