@@ -37,6 +37,8 @@ public class ButtonScale : MonoBehaviour {
 			if(GetComponent<TweenScale>().enabled && onButton)
 			{
 				onButton = false;
+				canClick = false;
+				StopCoroutine("Click_delay");
 			}
 		}
 		else{

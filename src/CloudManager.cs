@@ -130,8 +130,8 @@ public class CloudManager : MonoBehaviour {
 
 		bool dataChanged = false;
 
-		// An empty payload, as the cloud reset writes, is no cloud save yet either.
-		if(string.IsNullOrEmpty(data))
+		// An empty payload, as the cloud reset writes, or one without "|" is no cloud save yet either.
+		if(string.IsNullOrEmpty(data) || data.IndexOf('|') < 0)
 		{
 			SaveVar.DebugLog("Data null string");
 			receivedData = true;
@@ -168,7 +168,8 @@ public class CloudManager : MonoBehaviour {
 		for(int i=0;i<cloudData.Length;i+=5)
 		{
 //			si le level est supérieur à la sauvegarde et que le additional est n'est pas activé
-			if(i/5+1>2*(SaveVar.ChaptersPerMode*20) && SaveVar.AdditionalChaptersPerMode==0){
+			// Records past the current layout have no local level and are skipped too.
+			if(i/5+1>2*(SaveVar.ChaptersPerMode*20) && SaveVar.AdditionalChaptersPerMode==0 || i/5+1>2*((SaveVar.ChaptersPerMode+SaveVar.AdditionalChaptersPerMode)*20)){
 				continue;
 			}
 
@@ -257,7 +258,6 @@ public class CloudManager : MonoBehaviour {
 				buttonMax+="F";
 			}
 
-			// If none of the three ranges matched, level stays 0 and key 0 is written.
 			SaveVar.Instance.prefLevelsStats[level] = buttonMax;
 		}
 

@@ -98,7 +98,7 @@ public class CloudManagerCollection : Cloud.DataBehaviour {
 	/// there, and "T" in positions 1-4 if either side has 'T', so stars are only ever gained.
 	/// </summary>
 	public override void sync(byte[] data, int start, int size, DataVersion exVersion) {
-		string dataString = System.Text.Encoding.UTF8.GetString(data);
+		string dataString = System.Text.Encoding.UTF8.GetString(data, start, size);
 
 		Debug.Log("Data received : " + dataString);
 
@@ -110,7 +110,8 @@ public class CloudManagerCollection : Cloud.DataBehaviour {
 		int levelsOfPlayer = stringSplited[0].Length / 5;
 		Debug.Log("levels in cloud : " + levelsOfPlayer);
 		
-		for (int level = 0; level < levelsOfPlayer; ++level) {
+		// Levels past the current layout have no local record and are left out.
+		for (int level = 0; level < levelsOfPlayer && level < 2 * (SaveVar.ChaptersPerMode + SaveVar.AdditionalChaptersPerMode) * 20; ++level) {
 			string tempString = string.Empty;
 			int myLevel = 0;
 			string compareString = string.Empty;

@@ -370,11 +370,12 @@ public class GameManager : MonoBehaviour
             float current_width;
             // When the gauge at this scale is taller than the space between the up and down
             // limits, everything shrinks by the same ratio. For example, 10 units of gauge in 8
-            // units of space gives 0.8 times the width. The side limits then move in to match the
-            // narrower grid.
+            // units of space gives 0.8 times the width. The side limits and the grid then move in
+            // to match.
             if (dstVerticalVolume > dstVerticalTotalGauge)
             {
                 current_width = s_leftGauge.transform.localScale.x * (dstVerticalTotalGauge / dstVerticalVolume);
+                newScale = current_width;
                 s_leftGauge.transform.localScale = bubbleLeft.transform.localScale = s_rightGauge.transform.localScale = new Vector3(current_width, current_width, current_width);
                 t_LimitLeft.position = new Vector3(-current_width * (SaveVar.xPipes / 2.0f), t_LimitLeft.position.y, t_LimitLeft.position.z);
                 t_LimitRight.position = new Vector3(current_width * (SaveVar.xPipes / 2.0f), t_LimitRight.position.y, t_LimitRight.position.z);
@@ -1578,9 +1579,9 @@ public class GameManager : MonoBehaviour
                     SaveVar.nextLevel++;
 
                     SaveVar.Instance.Change_NumberRotate(SaveVar.currentLevelName);
-                    // The board width grows by one column every 20 levels: level 19 gives 1, level
-                    // 20 gives 2.
-                    SaveVar.Instance.Change_XPipes(((SaveVar.currentLevelName / 20) + 1));
+                    // The board width follows the chapter, as in the levels menu: level 20 gives 1,
+                    // level 21 gives 2.
+                    SaveVar.Instance.Change_XPipes((((SaveVar.currentLevelName - 1) / 20) + 1));
                     SaveVar.Instance.Change_YPipes(SaveVar.currentLevelName);
                     SaveVar.Instance.ChangeDeviations(SaveVar.currentLevelName);
 
@@ -1611,7 +1612,7 @@ public class GameManager : MonoBehaviour
                     SaveVar.nextLevel++;
 
                     SaveVar.Instance.Change_NumberRotate(SaveVar.currentLevelName);
-                    SaveVar.Instance.Change_XPipes(((SaveVar.currentLevelName / 20) + 1));
+                    SaveVar.Instance.Change_XPipes((((SaveVar.currentLevelName - 1) / 20) + 1));
                     SaveVar.Instance.Change_YPipes(SaveVar.currentLevelName);
                     SaveVar.Instance.ChangeDeviations(SaveVar.currentLevelName);
 

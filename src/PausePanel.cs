@@ -177,7 +177,7 @@ public class PausePanel : MonoBehaviour
 
 		panelUnityAds.GetComponent<TweenPosition>().ResetToBeginning();
 		
-		modeleNinepatchTuto.localScale = new Vector2(modeleNinepatchUnityAds.localScale.x, initNinepatchSize);
+		modeleNinepatchUnityAds.localScale = new Vector2(modeleNinepatchUnityAds.localScale.x, initNinepatchSize);
 
 		TweenAlpha[] t = (panelUnityAds.GetComponentsInChildren<TweenAlpha>());
 		for (int i = 0; i < t.Length; ++i)
@@ -250,7 +250,8 @@ public class PausePanel : MonoBehaviour
 			panelPause.SetActive(true);
 			// Drops the first onFinished callback, which is the DisablePausePanel hook added by
 			// the hide branch, so the panel is not switched off at the end of this forward play.
-			background.onFinished.RemoveAt(0);
+			if (background.onFinished.Count > 0)
+				background.onFinished.RemoveAt(0);
 
 			background.PlayForward();
 			BTNnext.PlayForward();

@@ -153,23 +153,22 @@ public class SaveVar : MonoBehaviour
 
     public void Change_NumberRotate(int level)
     {
-        int chapitre = level / 20 + 1;
+        int chapitre = (level - 1) / 20 + 1;
 
         if (chapitre > 0 && chapitre <= 10)
         {
             switch (chapitre)
             {
                 case 1:
-                    // Levels 3 and 6 fall through to the last branch and get 40 rotations.
                     if (level > 0 && level <= 2)
                     {
                         numberPipeRotate = 10;
                     }
-                    else if (level > 3 && level <= 5)
+                    else if (level > 2 && level <= 5)
                     {
                         numberPipeRotate = 20;
                     }
-                    else if (level > 6 && level <= 10)
+                    else if (level > 5 && level <= 10)
                     {
                         numberPipeRotate = 30;
                     }
@@ -238,7 +237,7 @@ public class SaveVar : MonoBehaviour
     /// </summary>
     public void ChangeDeviations(int level)
     {
-        int chapitre = level / 20 + 1;
+        int chapitre = (level - 1) / 20 + 1;
 
         if (chapitre > 0 && chapitre <= 10)
         {

@@ -17,6 +17,8 @@ public class SoundCheckBox : MonoBehaviour
 
     public UISprite sprite2;
 
+    System.Action<bool> onchange;
+
     // Use this for initialization
     private void Start()
     {
@@ -24,11 +26,16 @@ public class SoundCheckBox : MonoBehaviour
         sprite2.enabled = !pb.f.val;
         // Keeps the two sprites in sync when the preference changes from anywhere, not just this
         // button.
-        pb.f.onchange += obj =>
+        pb.f.onchange += onchange = obj =>
         {
             sprite1.enabled = obj;
             sprite2.enabled = !obj;
         };
+    }
+
+    private void OnDestroy()
+    {
+        pb.f.onchange -= onchange;
     }
 
     private void OnClick()

@@ -58,6 +58,9 @@ public class EverywhereTests : GameTest
 		s = Play("tap Connect", "tap Connect");
 		Assert.Contains("> cloud save 0: 12004 bytes", s);
 		Assert.EndsWith("|700", Encoding.UTF8.GetString(AndroidPlugin.GameServices.AppState.store[0]));
+		// a cloud copy without the score part is no save either
+		AndroidPlugin.GameServices.AppState.store[0] = Encoding.UTF8.GetBytes("FTFFF");
+		Assert.Contains("> cloud save 0: 12004 bytes", Play("tap Connect", "tap Connect"));
 		File.Delete(cloud);
 		File.Delete(other);
 	}

@@ -76,12 +76,12 @@ public abstract class GameTest : IDisposable
 	});
 
 	/// <summary>
-	/// From home: Play, the mode (Normal / Hard / Arcade), the level icon if any, until the board
-	/// is up.
+	/// From home: Play, the mode (Normal / Hard / Arcade), the level icon once it has popped in if
+	/// any, until the board is up.
 	/// </summary>
 	protected string Level(string mode, string icon = null)
 	{
-		Play("tap Play", "wait 0.5", "tap " + mode, "wait 0.5");
+		Play("tap Play", "wait 0.5", "tap " + mode, "wait 1");
 		return icon == null ? Play("wait 3") : Play("tap " + icon, "wait 3");
 	}
 

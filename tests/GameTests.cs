@@ -14,7 +14,7 @@ public class GameTests : GameTest
 	public void Job11_LoadingSceneLoadsInGame()
 	{
 		Returning();
-		Play("tap Play", "wait 0.5", "tap Normal", "wait 0.5");
+		Play("tap Play", "wait 0.5", "tap Normal", "wait 1");
 		Assert.Contains("== Loading ==", Play("tap Level-01"));
 		Assert.Contains("board normal level 1", Play("wait 1"));
 	}
@@ -100,6 +100,16 @@ public class GameTests : GameTest
 		string s = Play("wait 6", "tap Next", "wait 3");
 		Assert.Contains("board normal level 2", s);
 		Assert.NotEqual(first.Substring(first.IndexOf('\n')), Board(s).Substring(Board(s).IndexOf('\n')));
+		// the last level of a chapter keeps the chapter's width, as from the levels menu
+		Returning(() =>
+		{
+			PlayerPrefs.SetInt("lastChapterN", 3);
+			PlayerPrefs.SetString("levelsStats_59", "FFFFF");
+		});
+		Level("Normal", "Level-59");
+		JoinBoard();
+		Assert.Contains("board normal level 60", Play("wait 8", "tap Next", "wait 3"));
+		Assert.Equal(6, LevelGenerator.x_pipes);
 	}
 
 	[Fact]

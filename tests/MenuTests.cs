@@ -83,6 +83,12 @@ public class MenuTests : GameTest
 		Assert.Contains("> url http://www.studio.example/privacypolicy/", Play("tap PrivacyPolicy"));
 		Assert.Contains("> cloud save 0: 0 bytes", Play("tap ResetCloud"));
 		Assert.Empty(AndroidPlugin.GameServices.AppState.store[0]);
+		// the check box of a scene left behind no longer follows the sound choice
+		UISprite left = Object.FindObjectOfType<SoundCheckBox>().sprite1;
+		Play("key escape", "wait 0.5");
+		Level("Normal", "Level-01");
+		Play("tap Pause", "wait 1", "tap SoundPause");
+		Assert.True(left.enabled);
 	}
 
 	[Fact]

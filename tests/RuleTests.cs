@@ -64,19 +64,19 @@ public class RuleTests : GameTest
 	public void BoardSizeFollowsTheLevel(int level, int x, int y)
 	{
 		Returning();
-		Save.Change_XPipes(level / 20 + 1);
+		Save.Change_XPipes((level - 1) / 20 + 1);
 		Save.Change_YPipes(level);
 		Assert.Equal((x, y), (SaveVar.xPipes, SaveVar.yPipes));
 	}
 
 	[Theory]
 	[InlineData(1, 10, 1)]
-	[InlineData(3, 40, 1)]
-	[InlineData(5, 20, 1)]
-	[InlineData(8, 30, 1)]
+	[InlineData(3, 20, 1)]
+	[InlineData(6, 30, 1)]
+	[InlineData(20, 40, 1)]
 	[InlineData(70, 60, 3)]
-	[InlineData(199, 90, 6)]
-	[InlineData(200, 100, 7)]
+	[InlineData(200, 90, 6)]
+	[InlineData(201, 100, 7)]
 	public void RotationsAndDeviationsFollowTheChapterCappedByRows(int level, int rotations, int deviations)
 	{
 		Returning();
@@ -140,6 +140,23 @@ public class RuleTests : GameTest
 		Assert.Equal("FTFFT", Save.prefLevelsStats[23]);
 		Assert.Equal(best, Save.prefHighScore.val);
 		Assert.Matches("> score submitted \\S+ " + best + "\n", Play());
+	}
+
+	[Fact]
+	public void CloudMergesReadOnlyTheirBlockAndLeaveOutLevelsPastTheLayout()
+	{
+		// one record more than the 2400 levels of the layout
+		byte[] levels = Encoding.UTF8.GetBytes(string.Concat(Enumerable.Repeat("TFFFF", 2400)) + "FTTTT|5");
+		Launch(() =>
+		{
+			Cloud.CloudSync.stored = levels;
+			AndroidPlugin.GameServices.AppState.store[0] = levels;
+		});
+		Assert.Equal("TFFFF", Save.prefLevelsStats[0]);
+		// the library's buffer holds other data around the block
+		CloudManagerCollection.Instance.sync(Encoding.UTF8.GetBytes("TTFFFFT|400"), 2, 8, new Cloud.DataVersion());
+		Assert.Equal("FFFFT", Save.prefLevelsStats[1]);
+		Assert.Equal(40, Save.prefHighScore.val);
 	}
 
 	[Fact]
