@@ -1895,12 +1895,10 @@ public class GameManager : MonoBehaviour
                 baseTexture = pipeScript.GetComponentInChildren<FilledRenderer3D>();
                 baseTexture.GetComponent<EnergyBar>().valueCurrent = 0;
 
-                GameObject go_FallPipe = null;
-
                 // A falling copy is taken from the end of the pool and shown where the real pipe
                 // was. The grid pipe stays in place to be reused. The pool must hold at least as
                 // many copies as there are pipes to destroy.
-                go_FallPipe = l_stockPipesCopies[l_stockPipesCopies.Count - 1];
+                GameObject go_FallPipe = l_stockPipesCopies[l_stockPipesCopies.Count - 1];
                 go_FallPipe.SetActive(true);
                 l_fallingPipes.Add(go_FallPipe);
                 l_stockPipesCopies.RemoveAt(l_stockPipesCopies.Count - 1);
@@ -2063,9 +2061,9 @@ public class GameManager : MonoBehaviour
                     pipeScript.InitRotateTween();
                     pipeScript.InitGame();
 
-                    pipeScript.GetComponent<PipeScript>().Init();
+                    pipeScript.Init();
 
-                    pipeScript.GetComponent<PipeScript>().b_isFalling = false;
+                    pipeScript.b_isFalling = false;
 
                     pipeScript.TP_pipe.ResetToBeginning();
                     pipeScript.TP_pipe.from = new Vector3(0, LevelGenerator.y_pipes + 3, 0);

@@ -26,10 +26,10 @@ public class SoundCheckBox : MonoBehaviour
         sprite2.enabled = !pb.f.val;
         // Keeps the two sprites in sync when the preference changes from anywhere, not just this
         // button.
-        pb.f.onchange += onchange = obj =>
+        pb.f.onchange += onchange = isOn =>
         {
-            sprite1.enabled = obj;
-            sprite2.enabled = !obj;
+            sprite1.enabled = isOn;
+            sprite2.enabled = !isOn;
         };
     }
 
